@@ -12,7 +12,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using zenvedor.controls;
-using alvilin_utils.model;
+using acz_utils.model;
 using prinevo;
 
 namespace renlelix.controls
@@ -311,6 +311,7 @@ namespace renlelix.controls
                 if (_listaRozwinietych != null && _listaRozwinietych.Contains(me.Guid))
                 {
                     me.Is_rozwiniete = true;
+                    tvi.IsExpanded = true;
                 }
                 if (me.Is_root)
                 {
