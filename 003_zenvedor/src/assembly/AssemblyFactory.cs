@@ -67,7 +67,15 @@ namespace zenvedor.assembly {
 
         private static ICollection<Type> loadTypeFromAssembly<TInterface>( Assembly assembly ) {
             ICollection<Type> ret = new List<Type>();
-            Type[] assemblyTypes = assembly.GetTypes();
+            Type[] assemblyTypes;
+            // Types that fail to load (a referenced assembly is missing) are left out; the rest are
+            // still searched.
+            try {
+                assemblyTypes = assembly.GetTypes();
+            }
+            catch ( ReflectionTypeLoadException e ) {
+                assemblyTypes = Array.FindAll( e.Types, type => type != null );
+            }
             
             foreach ( Type type in assemblyTypes ) {
                 // The interface is matched by its simple name only, not by full type identity.
