@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -252,6 +253,31 @@ namespace tests
             errors = null;
             Assert.True(issue.IsValid(ref errors));
             Assert.Null(errors);
+        }
+
+        private class Wpis : IValidatableObject
+        {
+            [StringLength(2), RegularExpression("[0-9]*")]
+            public string Kod { get; set; }
+
+            public IEnumerable<ValidationResult> Validate(ValidationContext validationContext)
+            {
+                yield return new ValidationResult("Wpis bez kodu");
+            }
+        }
+
+        [Fact]
+        public void TwoErrorsOnOnePropertyAndAnObjectErrorAreAllReturned()
+        {
+            Dictionary<string, string> errors = null;
+
+            Assert.False(new Wpis { Kod = "abc" }.IsValid(ref errors));
+            Assert.Equal("Kod", errors.Keys.Single());
+            Assert.Equal(2, errors["Kod"].Split('\n').Length);
+
+            errors = null;
+            Assert.False(new Wpis().IsValid(ref errors));
+            Assert.Equal("Wpis bez kodu", errors[string.Empty]);
         }
     }
 }

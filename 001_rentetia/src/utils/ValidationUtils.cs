@@ -20,9 +20,11 @@ namespace rentetia.utils
 
             foreach (var vR in validationResults)
             {
-                // Only the first member name is used, so two errors on one property throw on the
-                // duplicate key; a result with no member names also throws.
-                errors.Add(vR.MemberNames.First(), vR.ErrorMessage);
+                // Only the first member name is used; a result with no member names is filed under
+                // String.Empty, and a second error for the same key goes on a new line.
+                String key = vR.MemberNames.FirstOrDefault() ?? String.Empty;
+                String message;
+                errors[key] = errors.TryGetValue(key, out message) ? message + Environment.NewLine + vR.ErrorMessage : vR.ErrorMessage;
             }
 
             if (validationResults.Count > 0)
