@@ -158,8 +158,16 @@ namespace selridex
 
         private void updateDownloader_OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Runs for every outcome of the download, since e is not inspected.
-            Application.Current.Shutdown();
+            // The application closes only once the update has been started; a failed download or
+            // hash is shown and the application stays open.
+            if (e.Error != null)
+            {
+                App.ShowException(e.Error);
+            }
+            else
+            {
+                Application.Current.Shutdown();
+            }
         }
     }
 }

@@ -125,8 +125,9 @@ namespace selridex.pages
                     {
                         InicjujDrzewoMenu(plugins);
                         // The default page is opened only after pageCacheDict has been filled;
-                        // openPageByGuid does nothing while the cache is empty.
-                        OtworzDomyslnaStrone();
+                        // openPageByGuid does nothing while the cache is empty. The loader may call
+                        // back on this background task, so the page is opened on the UI thread.
+                        Dispatcher.Invoke(OtworzDomyslnaStrone);
                     }));
     
                     AssemblyFactory.loadLibraries(w, this);
