@@ -237,6 +237,9 @@ namespace renlelix.controls
 
         private void tvItem_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
+            // The event is raised for every ancestor item too; only the clicked item is selected.
+            if (!((TreeViewItem)sender).IsSelected)
+                return;
             _zaznaczonyItem = (TreeViewItem)sender;
             MenuElement me = (MenuElement)_zaznaczonyItem.DataContext;
         }
