@@ -12,11 +12,10 @@ namespace zenvedor.assembly {
         /// Returns the file version of the file this assembly was loaded from.
         /// </summary>
         public static String PobierzNumerWersji() {
-            Assembly ThisAssembly = Assembly.GetExecutingAssembly();
-            var fileInfo = FileVersionInfo.GetVersionInfo(ThisAssembly.Location);
-            string versionText = fileInfo.FileVersion;
+            Assembly thisAssembly = Assembly.GetExecutingAssembly();
+            var fileInfo = FileVersionInfo.GetVersionInfo(thisAssembly.Location);
 
-            return versionText;
+            return fileInfo.FileVersion;
         }
 
         /// <summary>
@@ -26,7 +25,7 @@ namespace zenvedor.assembly {
         /// </summary>
         public static void loadLibraries<T>( IAssemblyLoaderCallback<T> uiOwner, DispatcherObject uiDispatcher ) {
             string location = Path.GetDirectoryName( Assembly.GetExecutingAssembly().Location );
-            string[] libraries = libraries = Directory.GetFiles( location, "*.dll" );
+            string[] libraries = Directory.GetFiles( location, "*.dll" );
             ICollection<Assembly> assemblies = new List<Assembly>( libraries.Length );
 
             foreach ( string lib in libraries ) {

@@ -16,7 +16,7 @@ namespace zenvedor.assembly {
         }
 
         void IAssemblyLoaderCallback<T>.addPlugin( T page ) {
-            pluginPages.Add( (T) page );
+            pluginPages.Add( page );
 
             // This finishes exactly when the count reaches the reserved amount.
             if ( pluginPages.Count == pluginsToLoad ) {
