@@ -167,29 +167,26 @@ namespace prinevo
         /// "zadanie_zablokowane.gif" and "zadanie_zablokowane.png" both do.
         /// </summary>
         public static Image getImage(String imageFileName) {
-            string str = imageFileName;
             string pattern = prefix;
             // The prefix text is used as a regex pattern, not a literal, so its dots match any
             // character. Only the first match is removed, and an address without the prefix goes
             // on unchanged.
             Regex regex = new Regex(pattern);
-            String temp = regex.Replace(str, "", 1);
+            String key = regex.Replace(imageFileName, "", 1);
             // This removes the first dot followed by three word characters, wherever it falls. A
             // name must not hold such a dot before its extension, or the key comes out cut short.
             // A four-letter extension such as ".tiff" would lose only its first three letters.
             pattern = "\\.\\w{3}";
             regex = new Regex(pattern);
-            temp = regex.Replace(temp, "", 1);
+            key = regex.Replace(key, "", 1);
 
             // The assembly and the resource manager are built again on every call, and nothing is
             // cached here.
-            Assembly ass = Assembly.Load("prinevo");
-            ResourceManager rm = new ResourceManager("prinevo.Resource1", ass);
+            Assembly assembly = Assembly.Load("prinevo");
+            ResourceManager rm = new ResourceManager("prinevo.Resource1", assembly);
             // If the resource manager finds nothing under this key, GetObject returns null and the
             // cast lets null through, so callers must handle a null image.
-            Image obj = (Image)rm.GetObject(temp);
-
-            return obj;
+            return (Image)rm.GetObject(key);
         }
 
     }
