@@ -49,16 +49,17 @@ namespace renlelix.controls
             set
             {
                 showArrows = value;
-                if (!value == true){
+                if (!value)
+                {
                     this.btnZadaniePrzeniesWyzej.Visibility = System.Windows.Visibility.Collapsed;
                     this.btnPrzeniesNizej.Visibility = System.Windows.Visibility.Collapsed;
-                }else
-                if (value == true)
-                      {
+                }
+                else
+                {
                     this.btnZadaniePrzeniesWyzej.Visibility = System.Windows.Visibility.Visible;
                     this.btnPrzeniesNizej.Visibility = System.Windows.Visibility.Visible;
                 }
-                }
+            }
         }
         public bool ShowCheckOptions
         {
@@ -69,12 +70,12 @@ namespace renlelix.controls
             set
             {
                 showCheckOptions = value;
-                if (!value == true)
+                if (!value)
                 {
                     this.btnCheckAll.Visibility = System.Windows.Visibility.Collapsed;
                     this.btnUncheckAll.Visibility = System.Windows.Visibility.Collapsed;
-                }else
-                if (value == true)
+                }
+                else
                 {
                     this.btnCheckAll.Visibility = System.Windows.Visibility.Visible;
                     this.btnUncheckAll.Visibility = System.Windows.Visibility.Visible;
@@ -111,7 +112,7 @@ namespace renlelix.controls
                 uzytkownikMozeDodawac = value;
                 if (!value)
                     this.cmZadaniaTree.Visibility = Visibility.Hidden;
-                else if (value)
+                else
                     this.cmZadaniaTree.Visibility = Visibility.Visible;
             }
         }
@@ -256,8 +257,8 @@ namespace renlelix.controls
                 return null;
             }
             ObservableCollection<IItemExtender> lista = new ObservableCollection<IItemExtender>();
-            List<Object> stareTvItems = _hashTreeViewPoId.Cast<DictionaryEntry>().Select(p => p.Value).ToList<Object>();
-            foreach (TreeViewItem tvi in stareTvItems)
+            List<Object> tvItems = _hashTreeViewPoId.Cast<DictionaryEntry>().Select(p => p.Value).ToList<Object>();
+            foreach (TreeViewItem tvi in tvItems)
             {
                 lista.Add((MenuElement)tvi.DataContext);
             }
@@ -278,7 +279,7 @@ namespace renlelix.controls
                 {
                     _listaRozwinietych = _hashTreeViewPoId
                     .Cast<DictionaryEntry>()
-                    .Where(x => ((TreeViewItem)x.Value).IsExpanded == true)
+                    .Where(x => ((TreeViewItem)x.Value).IsExpanded)
                     .Select(p => p.Key)
                     .ToList<Object>();
                 }
@@ -297,7 +298,6 @@ namespace renlelix.controls
         public UcDrzewoWlasciwosci()
         {
             InitializeComponent();
-            TreeViewItem ti = new TreeViewItem();
         }
 
         /// <summary>
@@ -331,9 +331,8 @@ namespace renlelix.controls
                 {
                     try
                     {
-                        String parentGuid = me.ParentGuid;
-                        TreeViewItem potomek = (TreeViewItem)_hashTreeViewPoId[parentGuid];
-                        potomek.Items.Add(tvi);
+                        TreeViewItem rodzic = (TreeViewItem)_hashTreeViewPoId[me.ParentGuid];
+                        rodzic.Items.Add(tvi);
                     }
                     catch (Exception ex)
                     {
@@ -352,8 +351,8 @@ namespace renlelix.controls
         public List<MenuElement> ListCheckedObjects()
         {
             List<MenuElement> listaZaznaczonych = new List<MenuElement>();
-            List<Object> stareTvItems = _hashTreeViewPoId.Cast<DictionaryEntry>().Select(p => p.Value).ToList<Object>();
-            foreach (TreeViewItem tvi in stareTvItems)
+            List<Object> tvItems = _hashTreeViewPoId.Cast<DictionaryEntry>().Select(p => p.Value).ToList<Object>();
+            foreach (TreeViewItem tvi in tvItems)
             {
                 MenuElement me = (MenuElement)tvi.DataContext;
                 if (me.Zaznaczony)
@@ -389,13 +388,13 @@ namespace renlelix.controls
                     MenuElement me = (MenuElement)tvi.DataContext;
                     OnSelectedItemChanged(sender, me);
                     mitNowyElement.IsEnabled = true;
-                    _zaznaczonyItem = (TreeViewItem)tvi;
+                    _zaznaczonyItem = tvi;
                 }
                 
             }
         }
 
-        private void btnkRozwinDrzewo_Click(object sender, RoutedEventArgs e)
+        private void btnRozwinDrzewo_Click(object sender, RoutedEventArgs e)
         {
             foreach(TreeViewItem tvi in _hashTreeViewPoId.Values)
             {
@@ -432,16 +431,16 @@ namespace renlelix.controls
                 OnCheckboxChanged(sender, guid, stan);
 
             //zaznacz wszystkie podzbiory
-            List<object> staryItem = new List<object>();
+            List<object> dzieci = new List<object>();
             if (_hashTreeViewPoId != null)
             {
-                staryItem = _hashTreeViewPoId
+                dzieci = _hashTreeViewPoId
                 .Cast<DictionaryEntry>()
                 .Where(x => guid.Equals(((MenuElement)((TreeViewItem)x.Value).DataContext).ParentGuid))
                 .Select(p => p.Value)
                 .ToList<Object>();
             }
-            foreach (TreeViewItem tvi in staryItem)
+            foreach (TreeViewItem tvi in dzieci)
             {
                 ((MenuElement)(tvi.DataContext)).Zaznaczony = stan;
 
