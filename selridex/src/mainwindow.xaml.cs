@@ -26,7 +26,7 @@ namespace selridex
         /// </summary>
         private DownloadWebFile downloadJsonFile;
         private readonly BackgroundWorker worker = new BackgroundWorker() { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
-        private UpdateChecker updateWorker;
+        private UpdateChecker updateChecker;
         
 
         public MainWindow()
@@ -74,9 +74,9 @@ namespace selridex
                 else
                 {
                     string currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-                    updateWorker = new UpdateChecker(downloadJsonFile.ResultFilePath, currentVersion);
-                    updateWorker.OnUpdateNeeded += updateWorker_OnUpdateNeeded;
-                    updateWorker.start();
+                    updateChecker = new UpdateChecker(downloadJsonFile.ResultFilePath, currentVersion);
+                    updateChecker.OnUpdateNeeded += updateChecker_OnUpdateNeeded;
+                    updateChecker.start();
                 }
             }
 
@@ -86,7 +86,7 @@ namespace selridex
         /// Invoked through the Dispatcher so it also works when UpdateChecker raises the event from
         /// another thread.
         /// </summary>
-        private void updateWorker_OnUpdateNeeded(bool isUpdateNeeded)
+        private void updateChecker_OnUpdateNeeded(bool isUpdateNeeded)
         {
             if (isUpdateNeeded)
             {
@@ -130,8 +130,7 @@ namespace selridex
 
         private void WyswietlDomyslnaStrone()
         {
-            Page p = new StartPage();
-            setFrmMainContent(p);
+            setFrmMainContent(new StartPage());
         }
 
         public void setFrmMainContent(Page _page)
@@ -146,9 +145,9 @@ namespace selridex
 
         private void btnUpdateOk_Click(object sender, RoutedEventArgs e)
         {
-            // updateWorker is set before the dialog can be shown, because only
+            // updateChecker is set before the dialog can be shown, because only
             // OnUpdateNeeded(true) makes cwUpdateAvailable visible.
-            UpdateDownloader updateDownloader = new UpdateDownloader(updateWorker);
+            UpdateDownloader updateDownloader = new UpdateDownloader(updateChecker);
             updateDownloader.OnRunWorkerCompleted += updateDownloader_OnRunWorkerCompleted;
             cwUpdateAvailable.Visibility = Visibility.Hidden;
             progressBar.Value = 0;

@@ -50,17 +50,13 @@ namespace selridex.pages
             if (pageCacheDict.Count > 0 && !guid.Equals(string.Empty) && !className.Equals(string.Empty))
             {
 
-                Dictionary<string, PluginMenuElement>.ValueCollection pageValues = pageCacheDict.Values;
-
-                pageValues.GetEnumerator().MoveNext();
-
                 // guid must be a key added by InicjujDrzewoMenu; the indexer throws for an unknown
                 // guid.
-                PluginMenuElement e = pageCacheDict[guid];
+                PluginMenuElement pluginMenuElement = pageCacheDict[guid];
 
-                Assembly assemblyWithPlaginPage = Assembly.Load(e.IPluginDefinitionObject.getAssemblyName());
+                Assembly assemblyWithPluginPage = Assembly.Load(pluginMenuElement.IPluginDefinitionObject.getAssemblyName());
 
-                Type pageType = assemblyWithPlaginPage.GetType(className);
+                Type pageType = assemblyWithPluginPage.GetType(className);
 
                 FrameworkElementHelper frameworkElementHelper = new FrameworkElementHelper();
 
@@ -91,7 +87,7 @@ namespace selridex.pages
                         frameworkElementHelper.add(item);
                     }
 
-                    List<ChildWindow> listaWindow = pluginPage.FindLogicalChildren<ChildWindow>().Select(p => p).ToList();
+                    List<ChildWindow> listaWindow = pluginPage.FindLogicalChildren<ChildWindow>().ToList();
 
                     foreach (ChildWindow item in listaWindow)
                     {
@@ -121,7 +117,7 @@ namespace selridex.pages
             {
                 try
                 {
-                    AssemblyLoaderCallback<IPluginDefinition> w = new AssemblyLoaderCallback<IPluginDefinition>((plugins =>
+                    AssemblyLoaderCallback<IPluginDefinition> loaderCallback = new AssemblyLoaderCallback<IPluginDefinition>((plugins =>
                     {
                         InicjujDrzewoMenu(plugins);
                         // The default page is opened only after pageCacheDict has been filled;
@@ -130,7 +126,7 @@ namespace selridex.pages
                         Dispatcher.Invoke(OtworzDomyslnaStrone);
                     }));
     
-                    AssemblyFactory.loadLibraries(w, this);
+                    AssemblyFactory.loadLibraries(loaderCallback, this);
                 }
                 catch (Exception exall)
                 {
