@@ -17,7 +17,7 @@ namespace rentetia
             Console.WriteLine("Hello World!");
             Console.WriteLine("Press any key to exit.");
             // The first key press only gates the start; the schema update and listing run after
-            // it, and line 37 waits again before exit.
+            // it, and the last ReadKey waits again before exit.
             Console.ReadKey();
             AutomaticUpdater.updateDatabase();
 
@@ -25,10 +25,7 @@ namespace rentetia
             // this block.
             using (var context = new DocumentContext())
             {
-                var p = from d in context.Documents
-                    select d;
-
-                foreach (Document item in p)
+                foreach (Document item in context.Documents)
                 {
                     Console.WriteLine(item.Name);
                 }

@@ -25,8 +25,7 @@ namespace rentetia.repository
 		{
 			using (DocumentContext db = new DocumentContext())
 			{
-				Attachment newInstance = db.Attachments.Create();
-				return newInstance;
+				return db.Attachments.Create();
 			}
 
 		}

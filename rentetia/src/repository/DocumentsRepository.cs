@@ -115,8 +115,7 @@ namespace rentetia.repository
 
 			using (DocumentContext db = new DocumentContext())
 			{
-				Document foundInstance = getInstance(db).findById(documentId);
-				return foundInstance;
+				return getInstance(db).findById(documentId);
 			}
 		}
 

@@ -19,8 +19,7 @@ namespace rentetia.repository
 		{
 			using (DocumentContext db = new DocumentContext())
 			{
-				Property newInstance = db.Properties.Create();
-				return newInstance;
+				return db.Properties.Create();
 			}
 
 		}
